@@ -110,7 +110,7 @@ public class AIManager : MonoBehaviour {
 		case AttackGroup.troops: 
 			// Groups run in a fixed order: troops, archers, mages, medics, done. Any unit type
 			// outside these filters never attacks.
-			List<Enemy> troopUnits = UnitsToDoAttack.FindAll(troop => troop.type == unit.soldier || troop.type == unit.spear || troop.type == unit.barbarian);
+			List<Enemy> troopUnits = UnitsToDoAttack.FindAll(troop => troop.type == unit.sword || troop.type == unit.spear || troop.type == unit.barbarian);
 			foreach (Enemy e in troopUnits){
 				e.Attack();
 			}

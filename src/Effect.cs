@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-public enum projectile { arrow, wave }
-public enum attackType { melee, spell }
-public enum unit { ai, archer, mage, medic }
 
 public class Effect : MonoBehaviour {
 	public float distanceFromTarget;

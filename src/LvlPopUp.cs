@@ -489,9 +489,9 @@ public class LvlPopUp : MonoBehaviour {
 							Social.ReportProgress (Game.Manager.Lvls.GoogleGame[achieve.type.ToString()], 100.0f, (bool beenSuccess ) => {
 	      				PlayerPrefs.SetInt(Game.Manager.Lvls.GoogleGame[achieve.type.ToString()], 1);
 
-	      				if(!PlayerPrefs.HasKey(Game.Manager.Lvls.GoogleGame["Hero"]) && Game.Manager.Lvls.CheckHeroAchievement()){
-	      					Social.ReportProgress (Game.Manager.Lvls.GoogleGame["Hero"], 100.0f, (bool HeroSuccess ) => {
-		      				PlayerPrefs.SetInt(Game.Manager.Lvls.GoogleGame["Hero"], 1);
+	      				if(!PlayerPrefs.HasKey(Game.Manager.Lvls.GoogleGame["TheHero"]) && Game.Manager.Lvls.CheckHeroAchievement()){
+	      					Social.ReportProgress (Game.Manager.Lvls.GoogleGame["TheHero"], 100.0f, (bool HeroSuccess ) => {
+		      				PlayerPrefs.SetInt(Game.Manager.Lvls.GoogleGame["TheHero"], 1);
 		     				});
 	      				}
 	     			});						

@@ -48,7 +48,7 @@ public class UnitBase : MonoBehaviour {
 		if(theType != unit.frozen){
 			ChangeType(theType);
 			baseType = type;
-			if(type == unit.zombie || type == unit.spear || type == unit.barbarian){
+			if(type == unit.sword || type == unit.spear || type == unit.barbarian){
 				life = 2;
 			}else{
 				life = 1;

@@ -1,0 +1,27 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// The achievement list: one badge per achievement type, shown once the type is done on every
+/// level that offers it.
+/// </summary>
+public class AchievementProgress : MonoBehaviour {
+	public List<Animator> badges;
+
+	void Awake () {
+		Game.Manager.AchievementProgress = this;
+		Game.Manager.canTouch = false;
+	}
+
+	void Start () {
+		foreach (achievement type in System.Enum.GetValues(typeof(achievement))) {
+			badges[(int)type].SetTrigger(Game.Manager.Lvls.CheckGlobalAchievement(type) ? type.ToString() : "None");
+		}
+	}
+
+	public void Clicked () {
+		Game.Manager.canTouch = true;
+		Game.Manager.AchievementProgress = null;
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,102 @@
+// Stand-in for the Google Mobile Ads Unity plugin (GoogleMobileAds.Api).
+// It opens no connection: an ad "loads" at once when the network is reachable, and each action prints one line.
+using System;
+using UnityEngine;
+
+#pragma warning disable CS0067 // the events a user's tap would raise are never raised here
+
+namespace GoogleMobileAds.Api
+{
+    public class AdSize
+    {
+        AdSize() { }
+
+        public static readonly AdSize Banner = new AdSize();
+    }
+
+    public class AdRequest
+    {
+        AdRequest() { }
+
+        public class Builder
+        {
+            public Builder AddKeyword(string keyword) { return this; }
+            public Builder SetGender(Gender gender) { return this; }
+            public Builder SetBirthday(DateTime birthday) { return this; }
+            public Builder TagForChildDirectedTreatment(bool tagForChildDirectedTreatment) { return this; }
+            public Builder AddExtra(string key, string value) { return this; }
+            public AdRequest Build() { return new AdRequest(); }
+        }
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+
+    public class BannerView
+    {
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+
+        public event EventHandler<EventArgs> AdLoaded, AdOpened, AdClosing, AdClosed, AdLeftApplication;
+        public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
+
+        public void LoadAd(AdRequest request)
+        {
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                Player.Print("ads: banner failed");
+                if (AdFailedToLoad != null) AdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No network" });
+                return;
+            }
+            Player.Print("ads: banner loaded");
+            if (AdLoaded != null) AdLoaded(this, EventArgs.Empty);
+        }
+
+        public void Show() { Player.Print("ads: banner shown"); }
+        public void Hide() { Player.Print("ads: banner hidden"); }
+        public void Destroy() { Player.Print("ads: banner destroyed"); }
+    }
+
+    public class InterstitialAd
+    {
+        bool loaded;
+
+        public InterstitialAd(string adUnitId) { }
+
+        public event EventHandler<EventArgs> AdLoaded, AdOpened, AdClosing, AdClosed, AdLeftApplication;
+        public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
+
+        public void LoadAd(AdRequest request)
+        {
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                Player.Print("ads: interstitial failed");
+                if (AdFailedToLoad != null) AdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No network" });
+                return;
+            }
+            loaded = true;
+            Player.Print("ads: interstitial loaded");
+            if (AdLoaded != null) AdLoaded(this, EventArgs.Empty);
+        }
+
+        public bool IsLoaded() { return loaded; }
+
+        /// <summary>Shows the ad; it is seen at once and closed, so it has to be loaded again.</summary>
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            Player.Print("ads: interstitial shown");
+            if (AdOpened != null) AdOpened(this, EventArgs.Empty);
+            if (AdClosing != null) AdClosing(this, EventArgs.Empty);
+            if (AdClosed != null) AdClosed(this, EventArgs.Empty);
+        }
+
+        public void Destroy()
+        {
+            loaded = false;
+            Player.Print("ads: interstitial destroyed");
+        }
+    }
+}
