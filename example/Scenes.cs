@@ -130,7 +130,7 @@ public static class Scenes
         var ga = Make("Analytics", null, typeof(GoogleAnalytics)).GetComponent<GoogleAnalytics>();
         ga.propertyID = "UA-00000000-1";
         ga.bundleID = "com.example.gol";
-        ga.appName = "Legions";
+        ga.appName = "Game";
         ga.appVersion = "1.0";
     }
 

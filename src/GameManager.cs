@@ -140,7 +140,7 @@ public class GameManager {
 	public bool benchmark, bot;
 	public int benckmarkLoops = 10;
 
-	private int filled, waiting, arrived;
+	private int filled, waiting, arrived, counted4, counted5, counted6;
 	private InstructionManager guide;
 	private first guideSubject;
 	private List<first> guides = new List<first>();
@@ -483,6 +483,7 @@ public class GameManager {
 		AttackedByUnit.Clear();
 		CoinList.Clear();
 		turn = comboStreak = maxComboStreak = combo3Counter = combo4Counter = combo5Counter = combo6Counter = comboHugeCounter = 0;
+		counted4 = counted5 = counted6 = 0;
 		heroesUsed = doubleHeroesUsed = scoreHeroUsed = scoreKilledUnits = scoreDamageToEnemy = score = 0;
 		scoreBronze = scoreSilver = scoreGold = won = gameIsOver = false;
 		lanesWaveHitSounded = arrowWaveSounded = 0;
@@ -633,8 +634,17 @@ public class GameManager {
 		Sound.Play(sfx.Combo1);
 		foreach (unit kind in KindOfCombo) Sound.Play(UnitSound(kind));
 		KindOfCombo.Clear();
-		int size = ComboList.Count + HeroList.Count;
-		if (size >= 4) Sound.Play(size >= 6 ? sfx.SuperCombox6 : size == 5 ? sfx.SuperCombox5 : sfx.SuperCombox4);
+		// A run of four, five, or six and more since the last combo has its own cry.
+		if (combo6Counter + comboHugeCounter > counted6) {
+			Sound.Play(sfx.SuperCombox6);
+		} else if (combo5Counter > counted5) {
+			Sound.Play(sfx.SuperCombox5);
+		} else if (combo4Counter > counted4) {
+			Sound.Play(sfx.SuperCombox4);
+		}
+		counted4 = combo4Counter;
+		counted5 = combo5Counter;
+		counted6 = combo6Counter + comboHugeCounter;
 		// Champions in the line are used up; two in one line count for the tactical achievement.
 		int heroes = ComboList.Count(u => u.hero);
 		heroesUsed += heroes;
