@@ -174,6 +174,8 @@ public class GameManager {
 	#region Navigation
 	void Load(string scene) {
 		CoinList.Clear();
+		Units.Clear();
+		EnemyUnits.Clear();
 		source = null;
 		touchedUnit = null;
 		Application.LoadLevel(scene);
@@ -298,11 +300,18 @@ public class GameManager {
 
 	public void GainCrystals(int amount) {
 		Crystals += amount;
-		if (Crystals >= CrystalsMax && CrystalTimer != null) CrystalTimer.running = false;
+		if (Crystals >= CrystalsMax) CrystalTimer.running = false;
 	}
 
 	void UseCrystal() {
 		Crystals--;
+		RunCrystalTimer();
+	}
+
+	/// <summary>
+	/// Under the cap the refill timer runs; it stops itself once the crystals are full.
+	/// </summary>
+	void RunCrystalTimer() {
 		if (!CrystalTimer.running) CrystalTimer.ResetCounter();
 	}
 
@@ -325,7 +334,7 @@ public class GameManager {
 		case storeItem.HeroChance: HeroChance += heroChanceStep; break;
 		case storeItem.Life: Life += lifeStep; break;
 		case storeItem.CoinRate: CoinRate += coinRateStep; break;
-		case storeItem.CrystalMax: CrystalsMax += crystalMaxStep; break;
+		case storeItem.CrystalMax: CrystalsMax += crystalMaxStep; RunCrystalTimer(); break;
 		}
 		Sound.Play(sfx.Upgrade);
 	}
@@ -340,6 +349,7 @@ public class GameManager {
 		Life = startingLife + steps * lifeStep;
 		CoinRate = startingCoinRate + steps * coinRateStep;
 		CrystalsMax = 10;
+		RunCrystalTimer();
 		if (Store != null) Store.Initialize();
 	}
 

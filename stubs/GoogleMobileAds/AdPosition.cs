@@ -1,3 +1,4 @@
+// Part of the Google Mobile Ads Unity plugin, kept beside its stand-in (Ads.cs), which names it.
 namespace GoogleMobileAds.Api
 {
   /// <summary>
