@@ -62,6 +62,8 @@ public class JobTests : Play
         ToBattle(1);
         Assert.Equal(15, M.Units.Count);
         Assert.Equal(5, M.EnemyUnits.Count);
+        Do("wait 4.5");
+        Assert.Contains(All<Effect>(), e => e.anim.Last == "Tip");
         PlayUntilOver();
         Assert.True(M.won);
         Assert.True(M.turn >= 2 && Said("sound Spawn"));
@@ -69,6 +71,7 @@ public class JobTests : Play
         Assert.True(M.PopUp.victory.enabled && Said("sound Victory"));
         Assert.Equal(M.score, M.Decrypt(PlayerPrefs.GetString("Level1Score"), "Level1"));
         Assert.Equal("Score: " + M.score, M.PopUp.score.text);
+        Do("wait 10");
         Assert.True(M.Coins > 0 && Said("sound CoinLast"));
         NoErrors();
     }
@@ -79,6 +82,7 @@ public class JobTests : Play
         ToBattle(1);
         M.Crystals = 1;
         M.life = 1;
+        M.AI.waitTurns = 1;
         PlayUntilOver();
         Do("wait 2");
         Assert.False(M.won);
@@ -189,8 +193,8 @@ public class JobTests : Play
         Assert.Equal("Active", M.Store.FreeGold.bragActive.text);
         Do("tap SlideMenu", "wait 1", "tap Menu", "wait 1", "tap Lvl#1", "wait 1", "tap Battle", "wait 1");
         WinWithAMove();
-        Do("wait 12", "tap NextLevel(Game)", "wait 2");
-        Assert.True(Out.Count(l => l.StartsWith("facebook: posted")) == 2);
+        Do("wait 12", "tap FbHiShare", "tap NextLevel(Game)", "wait 2");
+        Assert.Equal(3, Out.Count(l => l.StartsWith("facebook: posted")));
         Assert.Equal(1, PlayerPrefs.GetInt("FBBrags"));
         NoErrors();
     }
@@ -284,13 +288,14 @@ public class JobTests : Play
     {
         SeenGuides();
         Do("tap ButtonPlay", "wait 1", "tap CrystalRefilled", "tap SlideMenu", "wait 1", "tap Benchmark", "wait 1");
-        Do("toggle 1", "gui 2 3", "toggle 11", "tap BecnhmarkStart", "wait 1");
+        Do("tap EnemyUnits/mage", "toggle 1", "gui 2 3", "toggle 11", "tap BecnhmarkStart", "wait 1");
         Assert.Equal("Results", Application.loadedLevelName);
         Assert.Equal(3, M.Benchmark.Stats.Count);
         Assert.Equal(M.Benchmark.wins + "/3", Text("Wins"));
         Assert.True(M.Benchmark.Stats.All(s => s.turns > 0) && M.Benchmark.combos > 0);
         Assert.True(Find<SpriteRenderer>("Units/sword").enabled);
         Assert.False(Find<SpriteRenderer>("Units/mage").enabled);
+        Assert.True(Find<SpriteRenderer>("Enemies/mage").enabled);
         NoErrors();
     }
 

@@ -187,6 +187,25 @@ public class RuleTests : Play
     }
 
     [Fact]
+    public void ASwapThatMakesNoLineGoesAndComesBack()
+    {
+        ToBattle(1);
+        NoLineBoard();
+        M.CheckComboInAllUnits();
+        Unit a = At(0, 0), b = At(1, 0);
+        Vector3 home = a.transform.position;
+        Player.Tap(a.gameObject);
+        Player.Tap(b.gameObject);
+        Player.Step();
+        Assert.True(Said("sound Stupid"));
+        Assert.Equal(0, M.turn);
+        Assert.Same(a, At(0, 0));
+        Player.Run(1);
+        Assert.True(M.V3Equal(home, a.transform.position));
+        Assert.True(M.canTouch);
+    }
+
+    [Fact]
     public void RunOfFourMakesTheMoverAChampion()
     {
         ToBattle(1);
