@@ -176,6 +176,7 @@ public class GameManager {
 		CoinList.Clear();
 		Units.Clear();
 		EnemyUnits.Clear();
+		guides.Clear();
 		source = null;
 		touchedUnit = null;
 		Application.LoadLevel(scene);
