@@ -278,6 +278,7 @@ public static class Scenes
         var army = Make("Army", g).At(0, -1);
         st.lines = new List<SpriteRenderer>();
         for (int i = 1; i <= 7; i++) st.lines.Add(Btn("Line" + i, army, 400, 40).At(0, 0.45f * i).Anim().GetComponent<SpriteRenderer>());
+        for (int i = 8; i <= 9; i++) Btn("Line" + i, army, 400, 40).At(0, 0.45f * i);
         st.rulers = Sprite("Rulers", g, 40, 400);
         st.lineLock = Btn("LineLock", army, 400, 40).Off();
         st.lineLockLvl = Text("LineLockLvl", g);
