@@ -34,51 +34,52 @@ namespace GoogleMobileAds.Api
         public string Message { get; set; }
     }
 
-    public class BannerView
+    // What a banner and an interstitial share: the events AdManager listens to, and the load.
+    public abstract class AdView
     {
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
-
         public event EventHandler<EventArgs> AdLoaded, AdOpened, AdClosing, AdClosed, AdLeftApplication;
         public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
 
-        public void LoadAd(AdRequest request)
+        // Loads at once when the network is reachable; says whether it did.
+        protected bool Load(string kind)
         {
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
-                Player.Print("ads: banner failed");
+                Player.Print("ads: " + kind + " failed");
                 if (AdFailedToLoad != null) AdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No network" });
-                return;
+                return false;
             }
-            Player.Print("ads: banner loaded");
+            Player.Print("ads: " + kind + " loaded");
             if (AdLoaded != null) AdLoaded(this, EventArgs.Empty);
+            return true;
         }
 
+        // The ad is seen at once and closed.
+        protected void Seen()
+        {
+            if (AdOpened != null) AdOpened(this, EventArgs.Empty);
+            if (AdClosing != null) AdClosing(this, EventArgs.Empty);
+            if (AdClosed != null) AdClosed(this, EventArgs.Empty);
+        }
+    }
+
+    public class BannerView : AdView
+    {
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+
+        public void LoadAd(AdRequest request) { Load("banner"); }
         public void Show() { Player.Print("ads: banner shown"); }
         public void Hide() { Player.Print("ads: banner hidden"); }
         public void Destroy() { Player.Print("ads: banner destroyed"); }
     }
 
-    public class InterstitialAd
+    public class InterstitialAd : AdView
     {
         bool loaded;
 
         public InterstitialAd(string adUnitId) { }
 
-        public event EventHandler<EventArgs> AdLoaded, AdOpened, AdClosing, AdClosed, AdLeftApplication;
-        public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
-
-        public void LoadAd(AdRequest request)
-        {
-            if (Application.internetReachability == NetworkReachability.NotReachable)
-            {
-                Player.Print("ads: interstitial failed");
-                if (AdFailedToLoad != null) AdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No network" });
-                return;
-            }
-            loaded = true;
-            Player.Print("ads: interstitial loaded");
-            if (AdLoaded != null) AdLoaded(this, EventArgs.Empty);
-        }
+        public void LoadAd(AdRequest request) { if (Load("interstitial")) loaded = true; }
 
         public bool IsLoaded() { return loaded; }
 
@@ -88,9 +89,7 @@ namespace GoogleMobileAds.Api
             if (!loaded) return;
             loaded = false;
             Player.Print("ads: interstitial shown");
-            if (AdOpened != null) AdOpened(this, EventArgs.Empty);
-            if (AdClosing != null) AdClosing(this, EventArgs.Empty);
-            if (AdClosed != null) AdClosed(this, EventArgs.Empty);
+            Seen();
         }
 
         public void Destroy()
