@@ -35,10 +35,9 @@ public class JobTests : Play
     [Fact]
     public void MapShowsReachedLevelsAndTheLevelPopUp()
     {
-        SeenGuides();
         M.Level = 3;
         PlayerPrefs.SetInt("lvl2Barbarian", 1);
-        Do("tap ButtonPlay", "wait 1", "tap CrystalRefilled", "wait 1");
+        ToMap();
         Lvl[] lvls = All<Lvl>().OrderBy(l => l.lvl).ToArray();
         Assert.Equal(new[] { lvlState.Active, lvlState.Active, lvlState.Active, lvlState.Boss, lvlState.Inactive },
             lvls.Take(5).Select(l => l.state));
@@ -140,9 +139,9 @@ public class JobTests : Play
     [Fact]
     public void StoreUpgradeCostsCoinsAndLocksUntilTheLevel()
     {
-        SeenGuides();
         M.Coins = 1000;
-        Do("tap ButtonPlay", "wait 1", "tap CrystalRefilled", "tap SlideMenu", "wait 1", "tap Store", "wait 1");
+        ToMap();
+        Do("tap SlideMenu", "wait 1", "tap Store", "wait 1");
         Assert.True(Said("play Store") && Said("billing: service started"));
         Do("tap 2)Hero", "wait 1", "tap 10)Upgrade", "tap 11)Accept", "wait 1");
         Assert.Equal(5, M.HeroChance);
@@ -162,9 +161,8 @@ public class JobTests : Play
     [Fact]
     public void CrystalsAreBoughtWithCoinsOnTheMap()
     {
-        SeenGuides();
         M.Coins = 150;
-        Do("tap ButtonPlay", "wait 1", "tap CrystalRefilled", "wait 1");
+        ToMap();
         M.Crystals = 2;
         Do("tap CrystalIcon", "wait 1", "tap 7)BuyCrystal", "wait 1");
         Assert.Equal(3, M.Crystals);
@@ -178,8 +176,8 @@ public class JobTests : Play
     [Fact]
     public void FacebookLikeShareRequestAndBragGiveTheirRewards()
     {
-        SeenGuides();
-        Do("tap ButtonPlay", "wait 1", "tap CrystalRefilled", "tap SlideMenu", "wait 1", "tap Store", "wait 1", "tap FreeGold", "wait 1");
+        ToMap();
+        Do("tap SlideMenu", "wait 1", "tap Store", "wait 1", "tap FreeGold", "wait 1");
         Do("tap FBShare", "wait 2");
         Assert.True(Said("facebook: signed in") && Said("facebook: posted"));
         Assert.Equal(300, M.Coins);
@@ -202,9 +200,9 @@ public class JobTests : Play
     [Fact]
     public void PlayGamesSignsInSyncsScoresAndReportsCompletedAchievements()
     {
-        SeenGuides();
         PlayerPrefs.SetString("Level1Score", M.Encrypt(500, "Level1"));
-        Do("tap ButtonPlay", "wait 1", "tap CrystalRefilled", "tap SlideMenu", "wait 1", "tap LeaderBoard", "wait 1");
+        ToMap();
+        Do("tap SlideMenu", "wait 1", "tap LeaderBoard", "wait 1");
         Assert.True(Said("play games: signed in") && Said("play games: leaderboards shown"));
         Assert.Equal(500, Social.Scores["LEADERBOARD_ID_LEVEL1"]);
         foreach (int lvl in new[] { 4, 7, 9, 11, 13, 16, 18, 20 }) PlayerPrefs.SetInt("lvl" + lvl + "Executioner", 1);
@@ -221,8 +219,7 @@ public class JobTests : Play
     [Fact]
     public void AdsShowABannerOrTheHouseAdUntilBlocked()
     {
-        SeenGuides();
-        Do("tap ButtonPlay", "wait 1", "tap CrystalRefilled");
+        ToMap();
         Assert.True(Said("ads: banner loaded"));
         Assert.False(M.Ads.myAd.theAd.activeSelf);
         Assert.True(Camera.main.rect.y > 0);
@@ -272,9 +269,9 @@ public class JobTests : Play
     [Fact]
     public void AchievementListShowsTheTypesDoneOnAllTheirLevels()
     {
-        SeenGuides();
         foreach (int lvl in new[] { 3, 8, 12, 15, 18 }) PlayerPrefs.SetInt("lvl" + lvl + "BountyHunter", 1);
-        Do("tap ButtonPlay", "wait 1", "tap CrystalRefilled", "tap SlideMenu", "wait 1", "tap ShowAchievements", "wait 1");
+        ToMap();
+        Do("tap SlideMenu", "wait 1", "tap ShowAchievements", "wait 1");
         Assert.Equal("BountyHunter", M.AchievementProgress.badges[(int)achievement.BountyHunter].Last);
         Assert.Equal("None", M.AchievementProgress.badges[(int)achievement.Knight].Last);
         Do("tap AchievementList", "wait 1");
@@ -286,8 +283,8 @@ public class JobTests : Play
     [Fact]
     public void BenchmarkRunsTheLoopsWithTheBotAndShowsTheResults()
     {
-        SeenGuides();
-        Do("tap ButtonPlay", "wait 1", "tap CrystalRefilled", "tap SlideMenu", "wait 1", "tap Benchmark", "wait 1");
+        ToMap();
+        Do("tap SlideMenu", "wait 1", "tap Benchmark", "wait 1");
         Do("tap EnemyUnits/mage", "toggle 1", "gui 2 3", "toggle 11", "tap BecnhmarkStart", "wait 1");
         Assert.Equal("Results", Application.loadedLevelName);
         Assert.Equal(3, M.Benchmark.Stats.Count);
@@ -302,8 +299,8 @@ public class JobTests : Play
     [Fact]
     public void NavigationLinksAndCheats()
     {
-        SeenGuides();
-        Do("tap ButtonPlay", "wait 1", "tap CrystalRefilled", "tap SlideMenu", "wait 1");
+        ToMap();
+        Do("tap SlideMenu", "wait 1");
         Assert.True(M.slideMenu.transform.position.x > M.slideMenu.initCords.x);
         Do("tap About", "wait 1", "tap RalvenorLink", "tap CreditScene", "wait 1");
         Assert.True(Said("url https://www.example.com/ralvenor"));

@@ -47,9 +47,18 @@ public abstract class Play
     /// </summary>
     protected void ToBattle(int lvl)
     {
-        SeenGuides();
         M.Level = Math.Max(M.Level, lvl);
-        Do("tap ButtonPlay", "wait 1", "tap CrystalRefilled", "wait 1", "tap Lvl#" + lvl, "wait 1", "tap Battle", "wait 1");
+        ToMap();
+        Do("tap Lvl#" + lvl, "wait 1", "tap Battle", "wait 1");
+    }
+
+    /// <summary>
+    /// From the main menu to the map, the guides already seen and the day's welcome closed.
+    /// </summary>
+    protected void ToMap()
+    {
+        SeenGuides();
+        Do("tap ButtonPlay", "wait 1", "tap CrystalRefilled", "wait 1");
     }
 
     /// <summary>

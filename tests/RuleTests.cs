@@ -29,12 +29,6 @@ public class RuleTests : Play
         }
     }
 
-    void ToMap()
-    {
-        SeenGuides();
-        Do("tap ButtonPlay", "wait 1", "tap CrystalRefilled", "wait 1");
-    }
-
     [Fact]
     public void StoreCostsFollowTheFibonacciSeries()
     {
