@@ -138,6 +138,7 @@ public static class Scenes
     {
         var g = Common();
         AdCam();
+        PopUp(g, false); // LvlPopUp starts before MapManager, the scripts' execution order
         var map = Make("Map", null, typeof(BoxCollider2D), typeof(MapManager));
         var mm = map.GetComponent<MapManager>();
         Sprite("Background", map, 3200, 960).At(16, 0);
@@ -182,7 +183,6 @@ public static class Scenes
         Btn("7)BuyCrystal", cp.gameObject).At(1, -1.2f);
         mm.crystalPopUp = cp;
         SlideMenu(g, "Menu", "Store", "InfoBook", "ShowAchievements", "LeaderBoard", "About", "Benchmark");
-        PopUp(g, false);
         Dimm(g);
     }
 
@@ -257,7 +257,7 @@ public static class Scenes
         ui.heart = Text("Heart", bar);
         ui.coin = Sprite("CoinCounter", bar, 64, 64).At(2.5f, 0).transform;
         ui.turns = Text("Turns", bar);
-        SlideMenu(g, "Restart", "MenuFromBattle", "InfoBook", "ShowAchievements", "LeaderBoard");
+        SlideMenu(g, "Restart", "MenuFromBattle", "ShowAchievements", "LeaderBoard");
         PopUp(g, true);
         Dimm(g);
         Make("Enemy", null);

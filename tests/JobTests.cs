@@ -114,6 +114,7 @@ public class JobTests : Play
         Assert.Equal("Map", Application.loadedLevelName);
         Scroll scroll = All<Scroll>().FirstOrDefault();
         Assert.Equal(unit.archer, scroll.unlocked);
+        Assert.False(M.PopUp.visible);
         Do("tap Scroll", "tap Scroll", "wait 2");
         Assert.Empty(All<Scroll>());
         Assert.True(M.canTouch);
@@ -183,6 +184,8 @@ public class JobTests : Play
         Assert.Equal(300, M.Coins);
         Do("tap FBLike", "pause", "resume", "wait 2");
         Assert.True(Said("url https://www.facebook.com/"));
+        Assert.Equal(600, M.Coins);
+        Do("tap FBLike", "tap FBShare", "pause", "resume", "wait 2");
         Assert.Equal(600, M.Coins);
         Do("tap FBRequest", "wait 1");
         Assert.True(Said("facebook: request"));
@@ -259,7 +262,8 @@ public class JobTests : Play
         Assert.Single(titles, "Units");
         Assert.Equal(titles.Count, titles.Distinct().Count());
         Assert.True(M.canTouch);
-        Do("tap InfoBook", "wait 1");
+        Assert.Null(Commands.Find("InfoBook"));
+        Do("tap MenuFromBattle", "wait 1", "tap Surrender", "wait 1", "tap InfoBook", "wait 1");
         Assert.Null(Commands.Find("GuideListMage"));
         Do("tap GuideListMap", "wait 1");
         Assert.Equal("Map", Text("Guide/Title"));

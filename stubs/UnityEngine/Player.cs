@@ -30,14 +30,17 @@ namespace UnityEngine
         // Live scene objects and DontDestroyOnLoad ones (no prefabs), in creation order.
         public static IList<GameObject> Objects => Engine.objects.FindAll(g => !g.destroyed).AsReadOnly();
 
+        // OnMouseDown/OnMouseDrag reach only an object with an enabled collider.
         public static void Tap(GameObject go)
         {
+            if (!Hit(go)) return;
             Aim(go);
             Engine.HostEvent(() => Engine.Send(go, "OnMouseDown", false, null, false));
         }
 
         public static void Drag(GameObject go, float dx)
         {
+            if (!Hit(go)) return;
             Aim(go);
             Engine.HostEvent(() => Engine.Send(go, "OnMouseDown", false, null, false));
             for (int i = 0; i < 10; i++)
@@ -59,6 +62,12 @@ namespace UnityEngine
 
         // What the last OnGUI pass drew: "toggle on"/"toggle off"/"text VALUE", in call order.
         public static IList<string> GuiFields => GUI.drawn.AsReadOnly();
+
+        static bool Hit(GameObject go)
+        {
+            Collider2D c = go?.GetComponent<Collider2D>();
+            return c != null && c.enabled;
+        }
 
         static void Aim(GameObject go)
         {
