@@ -7,9 +7,11 @@ using System.Collections.Generic;
 /// </summary>
 public class AchievementProgress : MonoBehaviour {
 	public List<Animator> badges;
+	private bool couldTouch;
 
 	void Awake () {
 		Game.Manager.AchievementProgress = this;
+		couldTouch = Game.Manager.canTouch;
 		Game.Manager.canTouch = false;
 	}
 
@@ -20,7 +22,7 @@ public class AchievementProgress : MonoBehaviour {
 	}
 
 	public void Clicked () {
-		Game.Manager.canTouch = true;
+		Game.Manager.canTouch = couldTouch;
 		Game.Manager.AchievementProgress = null;
 		Destroy(gameObject);
 	}

@@ -16,7 +16,8 @@ public class BenchmarkManager {
 		minMoves = minLife = int.MaxValue;
 		NextBattle();
 		// Without animations each bot move runs through at once; a finished battle starts the next.
-		while (Game.Manager.bot && Stats.Count < Game.Manager.benckmarkLoops) {
+		// The battle started here is played even when fewer loops are set.
+		while (Game.Manager.bot && Stats.Count < Mathf.Max(Game.Manager.benckmarkLoops, 1)) {
 			Game.Manager.Bot.Play();
 		}
 	}

@@ -54,7 +54,8 @@ public class GameManager {
 	public int Crystals { get { return PlayerPrefs.GetInt("Crystals", CrystalsMax); } set { PlayerPrefs.SetInt("Crystals", value); } }
 	public int CrystalsMax { get { return PlayerPrefs.GetInt("CrystalsMax", startingCrystalsMax); } set { PlayerPrefs.SetInt("CrystalsMax", value); } }
 	public int Life { get { return PlayerPrefs.GetInt("Life", startingLife); } set { PlayerPrefs.SetInt("Life", value); } }
-	public int HeroChance { get { return PlayerPrefs.GetInt("HeroChance", startingHeroChance); } set { PlayerPrefs.SetInt("HeroChance", value); } }
+	// The battle's chance follows it: a preset benchmark level sets its chance here.
+	public int HeroChance { get { return PlayerPrefs.GetInt("HeroChance", startingHeroChance); } set { PlayerPrefs.SetInt("HeroChance", value); heroChance = value; } }
 	public int CoinRate { get { return PlayerPrefs.GetInt("CoinRate", startingCoinRate); } set { PlayerPrefs.SetInt("CoinRate", value); } }
 	public int ArmyHeight { get { return PlayerPrefs.GetInt("ArmyHeight", startingArmyHeight); } set { PlayerPrefs.SetInt("ArmyHeight", value); } }
 	public int AdBlock { get { return PlayerPrefs.GetInt("AdBlock"); } set { PlayerPrefs.SetInt("AdBlock", value); } }
@@ -141,6 +142,7 @@ public class GameManager {
 	public int benckmarkLoops = 10;
 
 	private int filled, waiting, arrived, counted4, counted5, counted6;
+	private bool ended, shuffled;
 	private InstructionManager guide;
 	private first guideSubject;
 	private List<first> guides = new List<first>();
@@ -302,6 +304,7 @@ public class GameManager {
 	public void GainCrystals(int amount) {
 		Crystals += amount;
 		if (Crystals >= CrystalsMax) CrystalTimer.running = false;
+		if (Map != null) Map.UpdateUI();
 	}
 
 	void UseCrystal() {
@@ -471,7 +474,8 @@ public class GameManager {
 	}
 
 	public void ShowNextLevel() {
-		gotoNextLevel = true;
+		// There is no level after the last one.
+		gotoNextLevel = lastLevel < 20;
 		GotoMap();
 	}
 
@@ -496,7 +500,7 @@ public class GameManager {
 		turn = comboStreak = maxComboStreak = combo3Counter = combo4Counter = combo5Counter = combo6Counter = comboHugeCounter = 0;
 		counted4 = counted5 = counted6 = 0;
 		heroesUsed = doubleHeroesUsed = scoreHeroUsed = scoreKilledUnits = scoreDamageToEnemy = score = 0;
-		scoreBronze = scoreSilver = scoreGold = won = gameIsOver = false;
+		scoreBronze = scoreSilver = scoreGold = won = gameIsOver = ended = false;
 		lanesWaveHitSounded = arrowWaveSounded = 0;
 		source = touchedUnit = null;
 		life = baseLife;
@@ -510,7 +514,13 @@ public class GameManager {
 
 	void PlayerTurn() {
 		CheckComboInAllUnits();
-		if (CapableForCombo.Count == 0) {
+		// A shuffle that left no line either: the frozen units thaw before the next one.
+		if (CapableForCombo.Count == 0 && shuffled) {
+			foreach (Unit u in Units.Values) if (u.type == unit.frozen) u.UnFroze();
+			CheckComboInAllUnits();
+		}
+		shuffled = CapableForCombo.Count == 0;
+		if (shuffled) {
 			Shuffle();
 			return;
 		}
@@ -850,7 +860,12 @@ public class GameManager {
 	#endregion
 
 	#region Level end
+	/// <summary>
+	/// Called from several places as a battle ends; the level end runs once.
+	/// </summary>
 	public void GameOver() {
+		if (ended) return;
+		ended = true;
 		canTouch = false;
 		if (benchmark) {
 			Benchmark.Finished();

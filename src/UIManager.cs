@@ -14,11 +14,11 @@ public class UIManager : MonoBehaviour {
 	}
 
 	public void UpdateAILife () {
-		enemyLife.text = Game.Manager.AI.tempLife.ToString();
+		enemyLife.text = Mathf.Max(Game.Manager.AI.tempLife, 0).ToString();
 	}
 
 	public void UpdateLife () {
-		heart.text = Game.Manager.tempLife.ToString();
+		heart.text = Mathf.Max(Game.Manager.tempLife, 0).ToString();
 	}
 
 	/// <summary>

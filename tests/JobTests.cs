@@ -80,13 +80,15 @@ public class JobTests : Play
     {
         ToBattle(1);
         M.Crystals = 1;
-        M.life = 1;
-        M.AI.waitTurns = 1;
-        PlayUntilOver();
-        Do("wait 2");
+        // The troops' blows leave one life and an archer's arrow takes it.
+        M.life = M.width;
+        M.EnemyUnits[Vector2.zero].Become(unit.archer);
+        M.AI.Play();
+        Do("wait 5");
         Assert.False(M.won);
         Assert.Equal(0, M.Crystals);
-        Assert.True(M.PopUp.defeat.enabled && Said("sound Defeat") && Said("sound CrystalBreak"));
+        Assert.True(M.PopUp.defeat.enabled && Said("sound CrystalBreak"));
+        Assert.Single(Out, l => l == "sound Defeat");
         Assert.Equal(1, M.Level);
         Do("tap Deny", "wait 1");
         Assert.True(Said("sound Deny"));
@@ -118,6 +120,11 @@ public class JobTests : Play
         Do("tap Scroll", "tap Scroll", "wait 2");
         Assert.Empty(All<Scroll>());
         Assert.True(M.canTouch);
+        M.Level = 20;
+        Do("tap Menu", "wait 1", "tap Lvl#20", "wait 1", "tap Battle", "wait 1");
+        WinWithAMove();
+        Do("wait 12", "tap NextLevel(Game)", "wait 1");
+        Assert.Equal("EndScene", Application.loadedLevelName);
         NoErrors();
     }
 
@@ -281,6 +288,10 @@ public class JobTests : Play
         Do("tap AchievementList", "wait 1");
         Assert.Null(M.AchievementProgress);
         Assert.True(M.canTouch);
+        Do("tap Lvl#1", "wait 1", "tap Battle", "wait 1");
+        WinWithAMove();
+        Do("tap ShowAchievements", "wait 1", "tap AchievementList", "wait 1");
+        Assert.False(M.canTouch);
         NoErrors();
     }
 
@@ -297,6 +308,10 @@ public class JobTests : Play
         Assert.True(Find<SpriteRenderer>("Units/sword").enabled);
         Assert.False(Find<SpriteRenderer>("Units/mage").enabled);
         Assert.True(Find<SpriteRenderer>("Enemies/mage").enabled);
+        Do("tap Benchmark", "wait 1", "gui 2 x", "gui 3 17", "tap BecnhmarkStart", "wait 1");
+        Assert.Equal("Results", Application.loadedLevelName);
+        Assert.Single(M.Benchmark.Stats);
+        Assert.Equal("15%", Text("HeroChance"));
         NoErrors();
     }
 

@@ -267,6 +267,12 @@ public class RuleTests : Play
         Assert.False(M.EnemyUnits.ContainsValue(e));
         Assert.Equal(1, M.KilledUnits[unit.archer]);
         Assert.Equal(1, M.scoreKilledUnits);
+        M.AI.life = M.AI.tempLife = 1;
+        At(0, 0).Become(unit.archer);
+        At(0, 0).Attack();
+        Player.Run(2);
+        Assert.True(M.won);
+        Assert.Equal("0", M.UI.enemyLife.text);
     }
 
     [Fact]
@@ -368,6 +374,11 @@ public class RuleTests : Play
         Assert.All(units, u => Assert.False(u.CheckAroundForCombo(u)));
         Assert.NotEmpty(M.CapableForCombo);
         Assert.True(M.canTouch);
+        foreach (Unit u in units) u.Froze(5);
+        M.AIFinished();
+        Player.Run(6);
+        Assert.DoesNotContain(units, u => u.type == unit.frozen);
+        Assert.True(M.canTouch);
         NoErrors();
     }
 
@@ -392,15 +403,20 @@ public class RuleTests : Play
     [Fact]
     public void CrystalsRefillOnePerCrystalTimeUpToTheMax()
     {
+        ToMap();
         M.Crystals = 1;
+        M.Map.ShowCrystalCounter();
         PlayerPrefs.SetString("LastCrystal", DateTime.Now.AddMinutes(-2.5 * M.crystalTime).ToBinary().ToString());
         Do("pause", "resume");
         Assert.Equal(3, M.Crystals);
+        Assert.Equal("3x", M.Map.crystals.text);
         long stamp = Convert.ToInt64(PlayerPrefs.GetString("LastCrystal"));
         Assert.True((DateTime.Now - DateTime.FromBinary(stamp)).TotalMinutes < 1);
         PlayerPrefs.SetString("LastCrystal", DateTime.Now.AddMinutes(-10 * M.crystalTime).ToBinary().ToString());
         Do("pause", "resume");
         Assert.Equal(M.CrystalsMax, M.Crystals);
+        Assert.Equal(M.CrystalsMax + "x", M.Map.crystals.text);
+        Assert.True(M.Map.crystalTimer.position.y < Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 9)).y);
     }
 
     [Fact]
