@@ -325,7 +325,6 @@ public class GameManager {
 			GainCrystals(amount);
 			Sound.Play(sfx.CrystalRecharge);
 			Map.crystalPopUp.Exit();
-			Map.UpdateUI();
 		} else {
 			Sound.Play(sfx.Invalid);
 		}
