@@ -42,12 +42,10 @@ public class FBManager
 
     public void RequestCallback(FBResult result)
     {
-        // Json.Deserialize result is used without a null check, so a callback whose Text is not a
-        // JSON object throws here.
         Dictionary<string, object> data = Json.Deserialize(result.Text) as Dictionary<string, object>;
         // The friends chosen in the first dialog come back under "to"; they are then sent a
-        // second, targeted request.
-        if (data.ContainsKey("to"))
+        // second, targeted request. A closed or failed dialog gives no JSON object.
+        if (data != null && data.ContainsKey("to"))
         {
             List<object> requestees = new List<object>();
             requestees = (List<object>)data["to"];
@@ -141,7 +139,7 @@ public class FBManager
         Dictionary<string, object> data = Json.Deserialize(result.Text) as Dictionary<string, object>;
         // A dialog the user closed comes back with a "cancelled" key; only a post without one
         // earns coins.
-        if (!data.ContainsKey("cancelled"))
+        if (data != null && !data.ContainsKey("cancelled"))
         {
             PlayerPrefs.SetString("FBShare", "Done");
             Game.Manager.GainCoins(Game.Manager.Lvls.shareAward);
@@ -212,7 +210,7 @@ public class FBManager
     {
         Debug.Log("BragAward: " + result.Text);
         Dictionary<string, object> data = Json.Deserialize(result.Text) as Dictionary<string, object>;
-        if (!data.ContainsKey("cancelled"))
+        if (data != null && !data.ContainsKey("cancelled"))
         {
             Game.Manager.GainCoins(Game.Manager.Lvls.bragAward);
             Game.Manager.Map.BragAwardCoins();
@@ -259,9 +257,9 @@ public class FBManager
 
     private void onFbLogin(FBResult result)
     {
-        // Each case calls the original entry point again, which now takes the logged-in branch.
-        // BragPressed will toggle brag again.
-        switch (afterLogin)
+        // After a login that succeeded, each case calls the original entry point again, which now
+        // takes the logged-in branch. BragPressed will toggle brag again.
+        switch (FB.IsLoggedIn ? afterLogin : fbAction.none)
         {
             case fbAction.share:
                 Share();

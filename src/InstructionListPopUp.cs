@@ -50,6 +50,7 @@ public class InstructionListPopUp : MonoBehaviour {
 	public void Exit () {
 		if (!rollout) {
 			Game.Manager.canTouch=true;
+			rollin=false;
 			rollout=true;
 			StartCoroutine(Die());
 		}

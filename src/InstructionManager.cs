@@ -112,6 +112,7 @@ public class InstructionManager : MonoBehaviour {
 
 
 	public void Exit(){
+		rollin = false;
 		rollout = true;
 		StartCoroutine(Die());
 		Game.Manager.NextGuide(subject);

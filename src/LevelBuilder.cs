@@ -44,7 +44,7 @@ public class LevelBuilder : MonoBehaviour
 
         FixGraphicsSize();
 
-        unitWidth = (float)Screen.width / (float)width;
+        unitWidth = (float)(Screen.width - 2 * sideOffset) / (float)width;
 
     
 

@@ -390,10 +390,10 @@ public class LvlPopUp : MonoBehaviour {
 		Game.Manager.Sound.Play(sfx.Achievement);
 		
 		badge.index = index;
-		// Each badge takes two sorting orders, 2*index and 2*index+1, so slot 1 uses 2 and 3 and
-		// badges never overlap.
-		badge.sprite.sortingOrder = 2*index;
-		badge.achievementSprite.sortingOrder = (2*index)+1;
+		// Each badge takes two sorting orders, 2*index+2 and 2*index+3, so slot 0 uses 2 and 3,
+		// above the static badge at 1, and badges never overlap.
+		badge.sprite.sortingOrder = (2*index)+2;
+		badge.achievementSprite.sortingOrder = (2*index)+3;
 
 		badge.achievementAnim.SetTrigger(type.ToString());
 		badge.badgeAnim.SetTrigger("State"+(index+1));
@@ -483,15 +483,15 @@ public class LvlPopUp : MonoBehaviour {
 						
 						Game.Manager.GainCoins(Game.Manager.Lvls.AchievementReward(i));		//Add reward
 						
-						// Online report happens once per achievement type; the Hero achievement is
-						// checked only after a type report completes.
+						// Online report happens once per achievement type, saved only when it succeeds;
+						// the Hero achievement is checked only after a type report completes.
 						if(!PlayerPrefs.HasKey(Game.Manager.Lvls.GoogleGame[achieve.type.ToString()]) && Game.Manager.Lvls.CheckGlobalAchievement(achieve.type)){														//Online report
 							Social.ReportProgress (Game.Manager.Lvls.GoogleGame[achieve.type.ToString()], 100.0f, (bool beenSuccess ) => {
-	      				PlayerPrefs.SetInt(Game.Manager.Lvls.GoogleGame[achieve.type.ToString()], 1);
+	      				if(beenSuccess) PlayerPrefs.SetInt(Game.Manager.Lvls.GoogleGame[achieve.type.ToString()], 1);
 
 	      				if(!PlayerPrefs.HasKey(Game.Manager.Lvls.GoogleGame["TheHero"]) && Game.Manager.Lvls.CheckHeroAchievement()){
 	      					Social.ReportProgress (Game.Manager.Lvls.GoogleGame["TheHero"], 100.0f, (bool HeroSuccess ) => {
-		      				PlayerPrefs.SetInt(Game.Manager.Lvls.GoogleGame["TheHero"], 1);
+		      				if(HeroSuccess) PlayerPrefs.SetInt(Game.Manager.Lvls.GoogleGame["TheHero"], 1);
 		     				});
 	      				}
 	     			});						
@@ -538,7 +538,7 @@ public class LvlPopUp : MonoBehaviour {
 		}
 		
 		// Reset to 1 so the static badge stays below flying badges, which start at sortingOrder
-		// 2*index.
+		// 2*index+2.
 		badges[i].GetComponent<SpriteRenderer>().sortingOrder = 1;
 	}
 

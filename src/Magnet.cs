@@ -26,9 +26,9 @@ public class Magnet : MonoBehaviour {
 					Game.Manager.Sound.Play(sfx.Click);
 					if(name == "Magnet"){
 						anim.SetTrigger("FetchBomb");
-					}else if(name == "Bomb"){
+					}else if(name == "Bomb" && rigidbody2D.isKinematic){
 						// Disabling the magnet's collider and making the bomb non-kinematic lets
-						// it drop under physics. Boom fires 2 seconds later.
+						// it drop under physics, once until Poof. Boom fires 2 seconds later.
 						magnet.collider2D.enabled = false;
 						rigidbody2D.isKinematic = false;
 						anim.enabled = false;
@@ -44,7 +44,7 @@ public class Magnet : MonoBehaviour {
 			Game.Manager.Sound.Play(sfx.Click);
 			if(name == "Magnet"){
 				anim.SetTrigger("FetchBomb");
-			}else if(name == "Bomb"){
+			}else if(name == "Bomb" && rigidbody2D.isKinematic){
 				magnet.collider2D.enabled = false;
 				rigidbody2D.isKinematic = false;
 				anim.enabled = false;

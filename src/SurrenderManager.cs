@@ -41,6 +41,7 @@ public class SurrenderManager : MonoBehaviour {
 			Game.Manager.canTouch = true;
 			Game.Manager.dimm.Stop();
 			StartCoroutine(Die());
+			rollin = false;
 			rollout = true;
 		}
 	}

@@ -58,8 +58,12 @@ public class JobTests : Play
     [Fact]
     public void ABattlePlayedToAWinSavesTheScoreAndReachesTheNextLevel()
     {
+        M.widthPercent = 0.8f;
         ToBattle(1);
         Assert.Equal(15, M.Units.Count);
+        // A board narrowed by its side margins ends as far from the right edge as it starts from the left.
+        Vector3 right = Camera.main.WorldToScreenPoint(M.Units[new Vector2(M.width - 1, 0)].transform.position);
+        Assert.Equal(Screen.width - M.Builder.sideOffset, right.x + M.Builder.unitWidth / 2, 1);
         Assert.Equal(5, M.EnemyUnits.Count);
         Do("wait 4.5");
         Assert.Contains(All<Effect>(), e => e.anim.Last == "Tip");
@@ -186,16 +190,27 @@ public class JobTests : Play
     {
         ToMap();
         Do("tap SlideMenu", "wait 1", "tap Store", "wait 1", "tap FreeGold", "wait 1");
+        // A closed login, request or feed dialog gives nothing and asks for no other login.
+        FB.TestCloses();
         Do("tap FBShare", "wait 2");
-        Assert.True(Said("facebook: signed in") && Said("facebook: posted"));
+        Assert.False(Said("facebook: signed in"));
+        Do("tap FBRequest", "wait 1");
+        Assert.True(Said("facebook: signed in") && Said("facebook: request"));
+        int requests = Out.Count(l => l.StartsWith("facebook: request"));
+        FB.TestCloses();
+        Do("tap FBRequest", "wait 1");
+        FB.TestCloses();
+        Do("tap FBShare", "wait 2");
+        Assert.Equal(requests, Out.Count(l => l.StartsWith("facebook: request")));
+        Assert.Equal(0, M.Coins);
+        Do("tap FBShare", "wait 2");
+        Assert.True(Said("facebook: posted"));
         Assert.Equal(300, M.Coins);
         Do("tap FBLike", "pause", "resume", "wait 2");
         Assert.True(Said("url https://www.facebook.com/"));
         Assert.Equal(600, M.Coins);
         Do("tap FBLike", "tap FBShare", "pause", "resume", "wait 2");
         Assert.Equal(600, M.Coins);
-        Do("tap FBRequest", "wait 1");
-        Assert.True(Said("facebook: request"));
         Do("tap FBBrag", "wait 1");
         Assert.True(M.brag);
         Assert.Equal("Active", M.Store.FreeGold.bragActive.text);
@@ -204,6 +219,11 @@ public class JobTests : Play
         Do("wait 12", "tap FbHiShare", "tap NextLevel(Game)", "wait 2");
         Assert.Equal(3, Out.Count(l => l.StartsWith("facebook: posted")));
         Assert.Equal(1, PlayerPrefs.GetInt("FBBrags"));
+        M.haveToBrag = true;
+        FB.TestCloses();
+        M.GotoMap();
+        Do("wait 1");
+        Assert.Equal(1, PlayerPrefs.GetInt("FBBrags"));
         NoErrors();
     }
 
@@ -211,8 +231,15 @@ public class JobTests : Play
     public void PlayGamesSignsInSyncsScoresAndReportsCompletedAchievements()
     {
         PlayerPrefs.SetString("Level1Score", M.Encrypt(500, "Level1"));
-        ToMap();
-        Do("tap SlideMenu", "wait 1", "tap LeaderBoard", "wait 1");
+        // Signed out, the report of a type done on all its levels fails and is not kept as made.
+        foreach (int lvl in new[] { 2, 6, 10, 15, 19 }) PlayerPrefs.SetInt("lvl" + lvl + "Rogue", 1);
+        ToBattle(4);
+        WinWithAMove();
+        Do("wait 3");
+        Assert.True(Said("achievement ACHIEVEMENT_ID_ROGUE not reported"));
+        Assert.False(PlayerPrefs.HasKey("ACHIEVEMENT_ID_ROGUE"));
+        M.GotoMap();
+        Do("wait 1", "tap Scroll", "tap Scroll", "wait 2", "tap SlideMenu", "wait 1", "tap LeaderBoard", "wait 1");
         Assert.True(Said("play games: signed in") && Said("play games: leaderboards shown"));
         Assert.Equal(500, Social.Scores["LEADERBOARD_ID_LEVEL1"]);
         foreach (int lvl in new[] { 4, 7, 9, 11, 13, 16, 18, 20 }) PlayerPrefs.SetInt("lvl" + lvl + "Executioner", 1);
@@ -223,6 +250,9 @@ public class JobTests : Play
         Do("wait 3");
         Assert.Equal(100, Social.Achievements["ACHIEVEMENT_ID_EXECUTIONER"]);
         Assert.Equal(100, Social.Achievements["ACHIEVEMENT_ID_THEHERO"]);
+        // The bronze badge flies above its slot's static badge.
+        Badge bronze = All<Badge>().Single(b => b.index == 0);
+        Assert.True(bronze.sprite.sortingOrder > M.PopUp.badges[0].GetComponent<SpriteRenderer>().sortingOrder);
         NoErrors();
     }
 

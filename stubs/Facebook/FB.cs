@@ -24,6 +24,7 @@ public static class FB
 {
     static int lastId;
     static readonly string[] chosenFriends = { "friend1", "friend2" };
+    static bool closeNext;
 
     public static bool IsLoggedIn { get; private set; }
 
@@ -35,6 +36,7 @@ public static class FB
 
     public static void Login(string scope, FacebookDelegate callback)
     {
+        if (Closed(callback)) return;
         if (Offline())
         {
             Answer(callback, new Dictionary<string, object> { { "error", "no connection" } });
@@ -49,6 +51,7 @@ public static class FB
         string picture, string mediaSource, string actionName, string actionLink, string reference,
         Dictionary<string, string[]> properties, FacebookDelegate callback)
     {
+        if (Closed(callback)) return;
         if (Offline())
         {
             Answer(callback, new Dictionary<string, object> { { "cancelled", true } });
@@ -62,6 +65,7 @@ public static class FB
     public static void AppRequest(string message, string[] to, string filters, string[] excludeIds,
         int? maxRecipients, string data, string title, FacebookDelegate callback)
     {
+        if (Closed(callback)) return;
         if (Offline())
         {
             Answer(callback, new Dictionary<string, object> { { "cancelled", true } });
@@ -73,11 +77,28 @@ public static class FB
         Answer(callback, new Dictionary<string, object> { { "request", id }, { "to", friends } });
     }
 
+    /// <summary>A test's own call: the user closes the next dialog (login, feed or request).</summary>
+    public static void TestCloses()
+    {
+        closeNext = true;
+    }
+
     // The host's reset: signed out.
     internal static void Reset()
     {
         IsLoggedIn = false;
         lastId = 0;
+        closeNext = false;
+    }
+
+    // A closed dialog answers with an empty text, as a failed one does.
+    static bool Closed(FacebookDelegate callback)
+    {
+        if (!closeNext) return false;
+        closeNext = false;
+        Player.Print("facebook: dialog closed");
+        if (callback != null) callback(new FBResult(string.Empty));
+        return true;
     }
 
     static bool Offline()
