@@ -252,8 +252,7 @@ public class AIManager : MonoBehaviour {
 				for (int i = 0; i < Game.Manager.width; i++){
 					if (!Game.Manager.EnemyUnits.ContainsKey(new Vector2(i,j))){
 						GameObject myEnemy = (GameObject)Instantiate(Game.Manager.Builder.enemyPrefab);
-						Transform UnitTransform = myEnemy.transform;
-						Enemy enemyScript = UnitTransform.GetComponent<Enemy>();
+						Enemy enemyScript = myEnemy.GetComponent<Enemy>();
 						enemyScript.Spawn(new Vector2(i,j));
 					}
 				}

@@ -61,8 +61,7 @@ public class CrystalPopUp : MonoBehaviour {
 	void Update () {
 		if (collider2D!= null && Input.touchCount>=1) {
 			if (Input.GetTouch(0).phase == TouchPhase.Began) {
-				Vector3 pos;
-				pos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+				Vector3 pos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
 				if (collider2D == Physics2D.OverlapPoint (new Vector2(pos.x,pos.y))) TapAction ();
 			}
 		}

@@ -174,9 +174,9 @@ public class Enemy : UnitBase
 	{
 		// gotoCords is looked up before cords changes. The old key must be removed before cords
 		// changes, then the new key is added.
-		this.gotoCords = Game.Manager.enemyGridPositions[new Vector2(this.cords.x, (float)toRow)];
+		this.gotoCords = Game.Manager.enemyGridPositions[new Vector2(this.cords.x, toRow)];
 		Game.Manager.EnemyUnits.Remove(this.cords);
-		this.cords = new Vector2(this.cords.x, (float)toRow);
+		this.cords = new Vector2(this.cords.x, toRow);
 		Game.Manager.EnemyUnits.Add(this.cords, this);
 		// In benchmark mode the unit does not move, so MoveReached is not called from here.
 		if (!Game.Manager.benchmark)
@@ -233,9 +233,8 @@ public class Enemy : UnitBase
 			Effect component = ((GameObject)UnityEngine.Object.Instantiate(Game.Manager.effect, base.transform.position, Quaternion.identity)).GetComponent<Effect>();
 			component.transform.parent = base.transform.parent;
 			component.transform.localScale = base.transform.localScale;
-			component.rigidbody2D.gravityScale = (float)(2 * Game.Manager.resolutionSpeed);
-			Vector3 vector = new Vector3(this.initCords.x, Game.Manager.UI.myBar.position.y);
-			component.EnemyWave(vector, this.type);
+			component.rigidbody2D.gravityScale = 2 * Game.Manager.resolutionSpeed;
+			component.EnemyWave(new Vector3(this.initCords.x, Game.Manager.UI.myBar.position.y), this.type);
 			base.StartCoroutine(this.Delay(1f));
 		}
 	}
@@ -325,10 +324,9 @@ public class Enemy : UnitBase
 
 	public void Hit(hitType damageType)
 	{
-		hitType hitType = damageType;
-		if (hitType != hitType.broken)
+		if (damageType != hitType.broken)
 		{
-			if (hitType == hitType.fatal)
+			if (damageType == hitType.fatal)
 			{
 				// Coins drop only on the first fatal hit, even if fatal hits repeat.
 				if (this.coinAvailabe)
@@ -369,7 +367,7 @@ public class Enemy : UnitBase
 		// Alpha falls by 10 of 255 per fixed step, and the object is destroyed once it reaches 0.1
 		// or below.
 		this.sprite.color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, (byte)(this.sprite.color.a * 255f - 10f));
-		if ((double)this.sprite.color.a <= 0.1)
+		if (this.sprite.color.a <= 0.1)
 		{
 			this.fadeOut = false;
 			Destroy(base.gameObject);
@@ -390,7 +388,7 @@ public class Enemy : UnitBase
 	{
 		// Neighbour lookups check the grid bounds, then read the adjacent cell straight from
 		// EnemyUnits.
-		if (theUnit.cords.y < (float)(Game.Manager.enemyHeight - 1))
+		if (theUnit.cords.y < Game.Manager.enemyHeight - 1)
 		{
 			return Game.Manager.EnemyUnits[new Vector2(theUnit.cords.x, theUnit.cords.y + 1f)];
 		}
@@ -408,7 +406,7 @@ public class Enemy : UnitBase
 
 	public Enemy UnitRight(Enemy theUnit)
 	{
-		if (theUnit.cords.x < (float)(Game.Manager.width - 1))
+		if (theUnit.cords.x < Game.Manager.width - 1)
 		{
 			return Game.Manager.EnemyUnits[new Vector2(theUnit.cords.x + 1f, theUnit.cords.y)];
 		}

@@ -47,8 +47,7 @@ public class FBManager
         // second, targeted request. A closed or failed dialog gives no JSON object.
         if (data != null && data.ContainsKey("to"))
         {
-            List<object> requestees = new List<object>();
-            requestees = (List<object>)data["to"];
+            List<object> requestees = (List<object>)data["to"];
             if (requestees.Count>0)
             {
                 int i;
@@ -110,8 +109,6 @@ public class FBManager
     {
         if (FB.IsLoggedIn)
         {
-            FacebookDelegate myCallback = ShareAward;
-            
             FB.Feed(
                 string.Empty,
                 "https://play.google.com/store/apps/details?id=com.example.gol",
@@ -124,7 +121,7 @@ public class FBManager
                 string.Empty,
                 "Share",
                 null,
-                myCallback);
+                ShareAward);
         }
         else
         {
@@ -183,7 +180,6 @@ public class FBManager
     {
         if (FB.IsLoggedIn)
         {
-            FacebookDelegate myCallback = BragAward;
             FB.Feed(
                 string.Empty,
                 "https://play.google.com/store/apps/details?id=com.example.gol",
@@ -196,7 +192,7 @@ public class FBManager
                 string.Empty,
                 "Brag",
                 null,
-                myCallback);
+                BragAward);
         }
         else
         {

@@ -30,18 +30,18 @@ public class FreeGoldPopUp : MonoBehaviour {
 	}
 
 	public void DisableLike () {
-		likeCheck.color = new Color32((byte)0,(byte)180,(byte)30,(byte)255);
+		likeCheck.color = new Color32(0,180,30,255);
 		likeCol.enabled=false;
 	}
 
 	public void DisableShare () {
-		shareCheck.color = new Color32((byte)0,(byte)180,(byte)30,(byte)255);
+		shareCheck.color = new Color32(0,180,30,255);
 		shareCol.enabled=false;
 	}
 
 	public void EnableBrag () {
 		bragActive.text = "Active";
-		bragActive.color = new Color32((byte)100,(byte)150,(byte)0,(byte)255);
+		bragActive.color = new Color32(100,150,0,255);
 		bragCheck.enabled = true;
 	}
 

@@ -38,7 +38,7 @@ public class GoogleAnalytics : MonoBehaviour {
 		title = WWW.EscapeURL(title);        
 		var req = "http://www.google-analytics.com/collect?v=1&ul=en-us&t=appview&sr="+screenRes+"&an="+ WWW.EscapeURL(appName) +"&a=448166238&tid="+propertyID+"&aid="+bundleID +"&cid="+ WWW.EscapeURL(clientID)+"&_u=.sB&av="+appVersion+"&_v=ma1b3&cd="+ title+ "&qt=2500&z=185";
 		// Fire-and-forget: the request is never awaited or checked.
-		var reqWWW = new WWW(req);
+		new WWW(req);
 	
 
 	}

@@ -46,13 +46,10 @@ public class LevelBuilder : MonoBehaviour
 
         unitWidth = (float)(Screen.width - 2 * sideOffset) / (float)width;
 
-    
 
-        float width1 = unitWidth;
-       
         // Pixel height needed for both armies plus the bars at top and bottom; if it exceeds the
         // usable height minus armyGap, cells are shrunk to fit.
-        float totalHeight = width1 * (myHeight) + botomOffset + width1 * (enemyHeight) + topOffset;
+        float totalHeight = unitWidth * (myHeight) + botomOffset + unitWidth * (enemyHeight) + topOffset;
 
         if (totalHeight > (Game.Manager.customScreenHeight - armyGap))
         {
@@ -60,10 +57,9 @@ public class LevelBuilder : MonoBehaviour
             // 100+80, gap 50, 6+5 rows gives (1000-180-50)/11 = 70.
             int newUnitWidth = (int)((Game.Manager.customScreenHeight - topOffset - botomOffset - armyGap) / (myHeight + enemyHeight));
             unitWidth = newUnitWidth;
-            width1 = unitWidth;
             // Width of a cell can only shrink here, so the leftover horizontal space is split
             // evenly to center the board.
-            sideOffset = (int)((Screen.width - width1 * width) / 2);
+            sideOffset = (int)((Screen.width - unitWidth * width) / 2);
 
         }
 

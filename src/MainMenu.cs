@@ -22,7 +22,7 @@ public class MainMenu : MonoBehaviour {
 
 		Rect rect = loading.GetComponent<SpriteRenderer>().sprite.rect;
 		// Stretch the loading sprite to fill the screen in both axes.
-		loading.localScale = new Vector3((Screen.width / rect.width), (Screen.height / rect.height));;
+		loading.localScale = new Vector3((Screen.width / rect.width), (Screen.height / rect.height));
 
 		Game.Manager.Sound.MenuFireLoop();
 	}	

@@ -21,7 +21,7 @@ public class StoreManager : MonoBehaviour {
 		GameObject obj = GameObject.Find("Graphics/6)MyCoins");
 		// Pins the coin display to the bottom-left and the buy button to the bottom-right at depth
 		// 10.
-		obj.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(0,(int)0,10));
+		obj.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(0,0,10));
 		obj = GameObject.Find("Graphics/7)BuyCoins");
 		obj.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width,0,10));
 	}
