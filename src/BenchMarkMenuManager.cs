@@ -86,29 +86,29 @@ public class BenchMarkMenuManager : MonoBehaviour {
 		int.TryParse(loops,out Game.Manager.benckmarkLoops);
 		Game.Manager.benchmark = benchmark;
 
-		int manual = 0;
-		// If parsing fails, manual stays 0 and the custom branch runs.
-		if(level != "0" && int.TryParse(level,out manual) ) {
-			Game.Manager.lastLevel = manual;
-			Game.Manager.Lvls.LevelMyLife(manual);
-			Game.Manager.Lvls.LevelHeroChance(manual);
-			Game.Manager.LoadLevel( Game.Manager.Lvls.LevelWidth(manual),Game.Manager.Lvls.LevelMyHeight(manual),Game.Manager.Lvls.LevelEnemyHeight(manual),Game.Manager.Lvls.LevelEnemyLife(manual),Game.Manager.Lvls.LevelEnemyWait(manual),Game.Manager.Lvls.PlayerArmy(manual),Game.Manager.Lvls.LevelEnemyArmy(manual));
+		int presetLevel = 0;
+		// If parsing fails, presetLevel stays 0 and the custom branch runs.
+		if(level != "0" && int.TryParse(level,out presetLevel) ) {
+			Game.Manager.lastLevel = presetLevel;
+			Game.Manager.Lvls.LevelMyLife(presetLevel);
+			Game.Manager.Lvls.LevelHeroChance(presetLevel);
+			Game.Manager.LoadLevel( Game.Manager.Lvls.LevelWidth(presetLevel),Game.Manager.Lvls.LevelMyHeight(presetLevel),Game.Manager.Lvls.LevelEnemyHeight(presetLevel),Game.Manager.Lvls.LevelEnemyLife(presetLevel),Game.Manager.Lvls.LevelEnemyWait(presetLevel),Game.Manager.Lvls.PlayerArmy(presetLevel),Game.Manager.Lvls.LevelEnemyArmy(presetLevel));
 		}
 		else{
 		// Each field that does not parse becomes 0 and is passed to LoadLevel as 0.
-		int wid, myHeig, eHeig, eWait, mylife, enemylifed;
-		int.TryParse(width,out wid);
-		int.TryParse(myHeight,out myHeig);
-		int.TryParse(enemyHeight,out eHeig);
-		int.TryParse(enemyWait,out eWait);
-		int.TryParse(life,out mylife);
-		int.TryParse(enemyLife,out enemylifed);
+		int theWidth, theMyHeight, theEnemyHeight, theEnemyWait, theLife, theEnemyLife;
+		int.TryParse(width,out theWidth);
+		int.TryParse(myHeight,out theMyHeight);
+		int.TryParse(enemyHeight,out theEnemyHeight);
+		int.TryParse(enemyWait,out theEnemyWait);
+		int.TryParse(life,out theLife);
+		int.TryParse(enemyLife,out theEnemyLife);
 		int.TryParse(heroChance,out Game.Manager.heroChance);
 		// Bot and Life are set only here, so a preset level keeps their earlier values.
 		Game.Manager.bot = bot;
-		Game.Manager.Life = mylife;
+		Game.Manager.Life = theLife;
 		// The unit lists start empty in Awake.
-		Game.Manager.LoadLevel(wid,myHeig,eHeig,enemylifed,eWait,menuUnits, enemyUnits);
+		Game.Manager.LoadLevel(theWidth,theMyHeight,theEnemyHeight,theEnemyLife,theEnemyWait,menuUnits, enemyUnits);
 		}
 
 	}

@@ -33,8 +33,8 @@ public class CrystalPopUp : MonoBehaviour {
 
 	public void FixGraphicsSize () {
 		transform.localScale = Vector3.one;
-		Rect sizeA = frame.sprite.rect;
-		transform.position = new Vector3(0,(Screen.height/2+sizeA.height/2*Game.Manager.scale+100)/Game.Manager.pixelToUnits,-2);
+		Rect size = frame.sprite.rect;
+		transform.position = new Vector3(0,(Screen.height/2+size.height/2*Game.Manager.scale+100)/Game.Manager.pixelToUnits,-2);
 		initCords = transform.position;
 		goal=new Vector3(0,0,-2);
 	}

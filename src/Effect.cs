@@ -146,9 +146,9 @@ public class Effect : MonoBehaviour {
 	public void AttackLaneFixSize () {
 		//Scale a background
 		SpriteRenderer sp = GetComponent<SpriteRenderer>();
-		Rect sizeA = sp.sprite.rect;
-		float width = sizeA.height/Game.Manager.pixelToUnits;
-		float scaleRatio = distanceFromTarget/width;
+		Rect size = sp.sprite.rect;
+		float height = size.height/Game.Manager.pixelToUnits;
+		float scaleRatio = distanceFromTarget/height;
 		transform.localScale= new Vector3(1,scaleRatio,1);
 	}
 

@@ -218,9 +218,9 @@ public class Enemy : UnitBase
 			// is always scheduled.
 			if (Game.Manager.AI.life < Game.Manager.AI.baseLife)
 			{
-				Transform transform = ((GameObject)UnityEngine.Object.Instantiate(Game.Manager.healFx)).transform;
-				transform.localPosition = this.initCords;
-				transform.localScale = transform.localScale * Game.Manager.Builder.unitScale;
+				Transform effect = ((GameObject)UnityEngine.Object.Instantiate(Game.Manager.healFx)).transform;
+				effect.localPosition = this.initCords;
+				effect.localScale = effect.localScale * Game.Manager.Builder.unitScale;
 			}
 			base.StartCoroutine(this.Delay(0.5f));
 		}
@@ -230,11 +230,11 @@ public class Enemy : UnitBase
 	{
 		if (!Game.Manager.benchmark)
 		{
-			Effect component = ((GameObject)UnityEngine.Object.Instantiate(Game.Manager.effect, base.transform.position, Quaternion.identity)).GetComponent<Effect>();
-			component.transform.parent = base.transform.parent;
-			component.transform.localScale = base.transform.localScale;
-			component.rigidbody2D.gravityScale = 2 * Game.Manager.resolutionSpeed;
-			component.EnemyWave(new Vector3(this.initCords.x, Game.Manager.UI.myBar.position.y), this.type);
+			Effect wave = ((GameObject)UnityEngine.Object.Instantiate(Game.Manager.effect, base.transform.position, Quaternion.identity)).GetComponent<Effect>();
+			wave.transform.parent = base.transform.parent;
+			wave.transform.localScale = base.transform.localScale;
+			wave.rigidbody2D.gravityScale = 2 * Game.Manager.resolutionSpeed;
+			wave.EnemyWave(new Vector3(this.initCords.x, Game.Manager.UI.myBar.position.y), this.type);
 			base.StartCoroutine(this.Delay(1f));
 		}
 	}
@@ -243,9 +243,9 @@ public class Enemy : UnitBase
 	{
 		if (!Game.Manager.benchmark)
 		{
-			Transform transform = ((GameObject)UnityEngine.Object.Instantiate(Game.Manager.mageFx)).transform;
-			transform.localPosition = this.initCords;
-			transform.localScale = transform.localScale * Game.Manager.Builder.unitScale;
+			Transform effect = ((GameObject)UnityEngine.Object.Instantiate(Game.Manager.mageFx)).transform;
+			effect.localPosition = this.initCords;
+			effect.localScale = effect.localScale * Game.Manager.Builder.unitScale;
 			base.StartCoroutine(this.Delay(1f));
 		}
 	}
@@ -263,9 +263,9 @@ public class Enemy : UnitBase
 	{
 		if (!Game.Manager.benchmark)
 		{
-			Transform transform = ((GameObject)UnityEngine.Object.Instantiate(Game.Manager.spawnFx)).transform;
-			transform.localPosition = this.initCords;
-			transform.localScale = transform.localScale * Game.Manager.Builder.unitScale;
+			Transform effect = ((GameObject)UnityEngine.Object.Instantiate(Game.Manager.spawnFx)).transform;
+			effect.localPosition = this.initCords;
+			effect.localScale = effect.localScale * Game.Manager.Builder.unitScale;
 			base.StartCoroutine(this.DelaySpawn(0.4f));
 		}
 	}

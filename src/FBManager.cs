@@ -51,14 +51,14 @@ public class FBManager
             if (requestees.Count>0)
             {
                 int i;
-                string[] result1 = new string[requestees.Count];
+                string[] requesteeIds = new string[requestees.Count];
                 for (i = 0; i < requestees.Count; i++)
                 {
-                    result1[i]=requestees[i].ToString();
+                    requesteeIds[i]=requestees[i].ToString();
                 }
                 FB.AppRequest(
 				"I run out of Crystals in Game of Legions! Help!",
-                    result1,
+                    requesteeIds,
 				string.Empty,
 				null,
 				null,

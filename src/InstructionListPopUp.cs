@@ -25,8 +25,8 @@ public class InstructionListPopUp : MonoBehaviour {
 	}
 	
 	void Start () {
-		Rect sizeA = frame.sprite.rect;
-		transform.position = new Vector3(0,(Screen.height/2+sizeA.height/2*Game.Manager.scale+100)/Game.Manager.pixelToUnits,-2);
+		Rect size = frame.sprite.rect;
+		transform.position = new Vector3(0,(Screen.height/2+size.height/2*Game.Manager.scale+100)/Game.Manager.pixelToUnits,-2);
 		initCords = transform.position;
 		gotoCords=new Vector3(0,0,-4);
 		if (Game.Manager.firstAchievement == 0) Achievements.SetActive(false);

@@ -244,12 +244,12 @@ public class LevelBuilder : MonoBehaviour
         sideOffset = (int)(Game.Manager.defaultWidth * ( 1 - Game.Manager.widthPercent) / 2);
 
         GameObject Tab = GameObject.Find("Graphics/UI/EnemyTab");
-        Rect sprite = Tab.GetComponent<SpriteRenderer>().sprite.rect;
+        Rect rect = Tab.GetComponent<SpriteRenderer>().sprite.rect;
         Tab.transform.position = Camera.main.ScreenToWorldPoint(new Vector3( Screen.width / 2f,Screen.height,9));
         
         // Only two thirds of the top tab's scaled height is reserved, letting the board overlap
         // its lower part.
-        topOffset = (int)(sprite.height * scale*0.67f);
+        topOffset = (int)(rect.height * scale*0.67f);
 
 
         Tab = GameObject.Find("Graphics/UI/ScoreTab");
@@ -257,10 +257,10 @@ public class LevelBuilder : MonoBehaviour
 
 
         Tab = GameObject.Find("Graphics/UI/Bar");
-        sprite = Tab.GetComponent<SpriteRenderer>().sprite.rect;
-        Tab.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2f, Game.Manager.bottomOffset + (sprite.height * scale) / 2, 9));
+        rect = Tab.GetComponent<SpriteRenderer>().sprite.rect;
+        Tab.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2f, Game.Manager.bottomOffset + (rect.height * scale) / 2, 9));
         // Only 85 percent of the bottom bar's scaled height is reserved.
-        botomOffset = (int)(sprite.height * scale *0.85f);
+        botomOffset = (int)(rect.height * scale *0.85f);
         
     }
 

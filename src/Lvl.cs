@@ -60,8 +60,8 @@ public class Lvl : MonoBehaviour {
 	void ShowBadges(){
 		int n = 0;
 		int i = 0;
-		foreach (MyAchievement d in Game.Manager.Lvls.LevelAchievements(lvl)){
-			if (PlayerPrefs.HasKey("lvl" + lvl + d.type.ToString())){
+		foreach (MyAchievement achieve in Game.Manager.Lvls.LevelAchievements(lvl)){
+			if (PlayerPrefs.HasKey("lvl" + lvl + achieve.type.ToString())){
 				switch (n){
 			       case 0:
 						copper.enabled = true;

@@ -84,17 +84,17 @@ public class StorePopUp : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// state1 true shows the item description view, false the purchase confirmation view; lock and
-	/// max checks always override the upgrade button.
+	/// showDescription true shows the item description view, false the purchase confirmation
+	/// view; lock and max checks always override the upgrade button.
 	/// </summary>
-	void SwitchText(bool state1, storeItem item) {
-		purchaseInfo.gameObject.SetActive(!state1);
-		purchaseResult.gameObject.SetActive(!state1);
-		spentText.gameObject.SetActive(!state1);
-		amount.gameObject.SetActive(!state1); 
-		accept.SetActive(!state1);
-		description.gameObject.SetActive(state1);
-		preAmount.gameObject.SetActive(state1);
+	void SwitchText(bool showDescription, storeItem item) {
+		purchaseInfo.gameObject.SetActive(!showDescription);
+		purchaseResult.gameObject.SetActive(!showDescription);
+		spentText.gameObject.SetActive(!showDescription);
+		amount.gameObject.SetActive(!showDescription); 
+		accept.SetActive(!showDescription);
+		description.gameObject.SetActive(showDescription);
+		preAmount.gameObject.SetActive(showDescription);
 		//lock this button
 		if(Game.Manager.Lvls.IsLocked(item)) {
 			upgrade.SetActive(false);
@@ -106,7 +106,7 @@ public class StorePopUp : MonoBehaviour {
 			maxWarning.SetActive(true);
 			preAmount.gameObject.SetActive(false);
 		} else {
-			upgrade.SetActive(state1);
+			upgrade.SetActive(showDescription);
 		}
 
 		offers.SetActive(false);

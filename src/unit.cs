@@ -237,7 +237,7 @@ using System.Linq;
 			gotoCords = Game.Manager.gridPositions[new Vector2(cords.x,i)];
 			// UnitBelow is read before this unit's dictionary entry is moved, so the neighbour
 			// lookup still uses the old coordinates.
-			Unit aboveUnit = UnitBelow();//I get what is under of unit at this turn
+			Unit belowUnit = UnitBelow();//I get what is under of unit at this turn
 
 			// Remove first, then add under the new key, so each unit is in Units exactly once and
 			// no key is added twice.
@@ -247,9 +247,9 @@ using System.Linq;
 
 			//---
 			thereIsNext = false;
-			if(aboveUnit != null){ 
+			if(belowUnit != null){ 
 				// Units below are lifted recursively, so a whole column rises as one chain.
-				aboveUnit.MoveUpPrepare();
+				belowUnit.MoveUpPrepare();
 			}else{
 				//there isn't any unit below, therefore empty space is handled
 				if( i > 0 ){
@@ -613,7 +613,7 @@ using System.Linq;
 		}
 		#endregion Freeze
 		
-		#region Othe Skills
+		#region Other Skills
 		public void Shuffle(){
 			if(!hero && type != unit.frozen){
 				ChangeType(Game.Manager.ValidUnit());
