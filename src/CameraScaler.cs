@@ -15,8 +15,8 @@ public class CameraScaler : MonoBehaviour {
 
 	public void AdsOn () {
 		float percentageH = Game.Manager.bannerSize/Screen.height;
-		if (Screen.width < 640) {
-			percentageH = (Screen.width/640f)*100f/Screen.height;
+		if (Screen.width < Game.Manager.defaultWidth) {
+			percentageH = (Screen.width/Game.Manager.defaultWidth)*Game.Manager.bannerSize/Screen.height;
 		}
 		Camera.main.rect = new Rect(0, percentageH, 1, 1);
 	}

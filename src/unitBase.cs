@@ -114,7 +114,7 @@ public class UnitBase : MonoBehaviour {
 			}
 			// Angle toward the target in degrees, as atan(dx/dy) times 180/pi. A y offset of zero
 			// divides by zero.
-			arrow.transform.rotation = Quaternion.Euler(0,0,Mathf.Atan((transform.position.x - target.position.x)/(target.position.y - transform.position.y)) * 57.29578f);
+			arrow.transform.rotation = Quaternion.Euler(0,0,Mathf.Atan((transform.position.x - target.position.x)/(target.position.y - transform.position.y)) * Mathf.Rad2Deg);
 			if(!myAttack){
 				// Turned by 180 degrees because an enemy arrow flies downward.
 				arrow.transform.Rotate(new Vector3(0,0,180));
