@@ -14,13 +14,13 @@ public class Crypto {
   		byte[] toEncryptArray = UTF8Encoding.UTF8.GetBytes(toEncrypt);
 		
 		// object
-		var rDel = new RijndaelManaged();
-		rDel.Key = keyArray;
-		rDel.Mode = CipherMode.ECB;
-		rDel.Padding = PaddingMode.PKCS7;
+		var rijndael = new RijndaelManaged();
+		rijndael.Key = keyArray;
+		rijndael.Mode = CipherMode.ECB;
+		rijndael.Padding = PaddingMode.PKCS7;
 		
 		// object
-		ICryptoTransform cTransform = rDel.CreateEncryptor();
+		ICryptoTransform cTransform = rijndael.CreateEncryptor();
 		byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
 		
 		// return
@@ -36,13 +36,13 @@ public class Crypto {
   		byte[] toDecryptArray = Convert.FromBase64String(toDecrypt);
 		
 		// object
-		var rDel = new RijndaelManaged();
-		rDel.Key = keyArray;
-		rDel.Mode = CipherMode.ECB;
-		rDel.Padding = PaddingMode.PKCS7;
+		var rijndael = new RijndaelManaged();
+		rijndael.Key = keyArray;
+		rijndael.Mode = CipherMode.ECB;
+		rijndael.Padding = PaddingMode.PKCS7;
 		
 		// object
-		ICryptoTransform cTransform = rDel.CreateDecryptor();
+		ICryptoTransform cTransform = rijndael.CreateDecryptor();
 		byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
 		
 		// return

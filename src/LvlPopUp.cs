@@ -168,11 +168,11 @@ public class LvlPopUp : MonoBehaviour {
 			score.gameObject.SetActive(true);
 			// Decrypt returning 0 is treated as a tampered stored score, since a saved score is
 			// never expected to be 0.
-			int scor = Game.Manager.Decrypt(PlayerPrefs.GetString("Level"+lvl+"Score"), "Level"+lvl);
-			if(scor == 0)
+			int savedScore = Game.Manager.Decrypt(PlayerPrefs.GetString("Level"+lvl+"Score"), "Level"+lvl);
+			if(savedScore == 0)
 				score.text = "Hack Busted!";
 			else
-				score.text = "Score: "+scor;
+				score.text = "Score: "+savedScore;
 		}else{
 			score.gameObject.SetActive(false);
 		}
@@ -256,7 +256,7 @@ public class LvlPopUp : MonoBehaviour {
 
 			Game.Manager.CalculateFinalScore();
 
-			int scor = Game.Manager.score;
+			int newScore = Game.Manager.score;
 			bool hasSend = false;
 
 			// Score is saved only when it is the first for this level or beats the stored one;
@@ -265,24 +265,24 @@ public class LvlPopUp : MonoBehaviour {
 				int prevScore = Game.Manager.Decrypt(PlayerPrefs.GetString("Level"+lvl+"Score"), "Level"+lvl);
 
 				//Highscore
-				if(scor > prevScore){
+				if(newScore > prevScore){
 					hiScoreShine.SetActive(true);
 					hiShare.SetActive(true);
 
-					score.text = "Hi-Score: "+ scor;
-					PlayerPrefs.SetString("Level"+lvl+"Score", Game.Manager.Encrypt(scor, "Level"+lvl));
+					score.text = "Hi-Score: "+ newScore;
+					PlayerPrefs.SetString("Level"+lvl+"Score", Game.Manager.Encrypt(newScore, "Level"+lvl));
 					hiScore.text = string.Empty;
 
 					hasSend = true;
 				}else{
-					score.text = "Score: "+ scor;
+					score.text = "Score: "+ newScore;
 					hiScore.text = "Hi-Score: "+prevScore;
 				}
 			}else{
 				hiShare.SetActive(true);
 
-				score.text = "Score: "+ scor;
-				PlayerPrefs.SetString("Level"+lvl+"Score", Game.Manager.Encrypt(scor, "Level"+lvl));
+				score.text = "Score: "+ newScore;
+				PlayerPrefs.SetString("Level"+lvl+"Score", Game.Manager.Encrypt(newScore, "Level"+lvl));
 				hiScore.text = string.Empty;
 
 				hasSend = true;
@@ -292,7 +292,7 @@ public class LvlPopUp : MonoBehaviour {
 			if(Game.Manager.googleGameOn && hasSend){
 				Game.Manager.SyncScores();
 			}else if(Game.Manager.googleGameOn){
-				Game.Manager.GoogleSubmitScore(lvl, scor);
+				Game.Manager.GoogleSubmitScore(lvl, newScore);
 			}			
 
 		}else{
