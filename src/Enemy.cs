@@ -274,7 +274,6 @@ public class Enemy : UnitBase
 	{
 		yield return new WaitForSeconds(delay);
 		Game.Manager.AI.UnitsAttacked();
-		yield break;
 	}
 
 	private IEnumerator DelaySpawn(float delay)
@@ -285,7 +284,6 @@ public class Enemy : UnitBase
 		this.fadeIn = true;
 		yield return new WaitForSeconds(delay);
 		Game.Manager.AI.UnitSpawned();
-		yield break;
 	}
 
 	public void LooseLife(int damage)
