@@ -113,6 +113,8 @@ public class GameManager {
 		}
 	}
 	public bool won, gameIsOver, canTouch;
+	// The board waits for the player's next move: a guide closed now gives touch back.
+	public bool waitingForMove;
 	public Unit source, touchedUnit;
 	public Dictionary<Vector2, Unit> Units = new Dictionary<Vector2, Unit>();
 	public Dictionary<Vector2, Enemy> EnemyUnits = new Dictionary<Vector2, Enemy>();
@@ -524,6 +526,7 @@ public class GameManager {
 			return;
 		}
 		// A guide on screen keeps the board locked until it rolls out.
+		waitingForMove = true;
 		canTouch = guide == null;
 		if (benchmark) return;
 		Builder.TimeTips(true);
@@ -603,7 +606,7 @@ public class GameManager {
 	/// </summary>
 	public void Swap(Unit target) {
 		Unit mover = source;
-		canTouch = false;
+		canTouch = waitingForMove = false;
 		mover.selected = false;
 		if (!benchmark) Builder.TimeTips(false);
 		if (!target.CheckAroundForCombo(mover) && !mover.CheckAroundForCombo(target)) {
@@ -809,7 +812,7 @@ public class GameManager {
 			PlayerTurn();
 			return;
 		}
-		canTouch = false;
+		canTouch = waitingForMove = false;
 		Sound.Play(sfx.Sloop);
 		Vector3 center = (gridPositions[Vector2.zero] + gridPositions[new Vector2(width - 1, myHeight - 1)]) / 2;
 		shuffle = (GameObject)Object.Instantiate(Prefab("Shuffle"), center, Quaternion.identity);
@@ -865,7 +868,7 @@ public class GameManager {
 	public void GameOver() {
 		if (ended) return;
 		ended = true;
-		canTouch = false;
+		canTouch = waitingForMove = false;
 		if (benchmark) {
 			Benchmark.Finished();
 			return;

@@ -383,6 +383,36 @@ public class RuleTests : Play
     }
 
     [Fact]
+    public void AGuideClosedDuringAMoveOrAfterTheLevelEndLeavesTheBoardLocked()
+    {
+        ToBattle(1);
+        PlayerPrefs.DeleteKey("firstAchievement");
+        Move();
+        Assert.Equal((M.enemyWaitTurns - 1).ToString(), M.UI.turns.text);
+        // The next move ends with the enemy's turn: the guide closes while it still runs.
+        Unit u = M.CapableForCombo[0];
+        Player.Tap(u.gameObject);
+        Player.Tap(u.swapPotention.gameObject);
+        Player.Step();
+        M.Guide(first.Wounded);
+        Do("tap Guide", "tap Guide", "wait 0.8");
+        Assert.False(M.canTouch);
+        Unit a = M.Units.Values.First(x => M.Units.ContainsKey(x.cords + new Vector2(1, 0)));
+        Player.Tap(a.gameObject);
+        Player.Tap(M.Units[a.cords + new Vector2(1, 0)].gameObject);
+        WaitForTouch();
+        Assert.Equal(2, M.turn);
+        Assert.Equal("Attack", M.UI.enemyTab.GetComponent<Animator>().Last);
+        Assert.Equal(M.enemyWaitTurns, M.AI.waitTurns);
+        WinWithAMove();
+        Do("wait 3", "tap Guide", "tap Guide", "wait 1");
+        Assert.True(M.PopUp.visible);
+        Player.Tap(M.Units.Values.First().gameObject);
+        Assert.Null(M.source);
+        NoErrors();
+    }
+
+    [Fact]
     public void SavedScoreIsEncryptedPerLevelAndATamperedOneIsHackBusted()
     {
         string saved = M.Encrypt(1234, "Level1");
