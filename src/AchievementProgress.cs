@@ -22,8 +22,9 @@ public class AchievementProgress : MonoBehaviour {
 	}
 
 	public void Clicked () {
-		Game.Manager.canTouch = couldTouch;
 		Game.Manager.AchievementProgress = null;
+		// In a battle the board opens only if it waits for the next move.
+		Game.Manager.canTouch = Application.loadedLevelName != "Game" ? couldTouch : Game.Manager.BoardFree();
 		Destroy(gameObject);
 	}
 }

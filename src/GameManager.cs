@@ -113,7 +113,7 @@ public class GameManager {
 		}
 	}
 	public bool won, gameIsOver, canTouch;
-	// The board waits for the player's next move: a guide closed now gives touch back.
+	// The board waits for the player's next move: a guide or pop-up closed now gives touch back.
 	public bool waitingForMove;
 	public Unit source, touchedUnit;
 	public Dictionary<Vector2, Unit> Units = new Dictionary<Vector2, Unit>();
@@ -525,12 +525,19 @@ public class GameManager {
 			Shuffle();
 			return;
 		}
-		// A guide on screen keeps the board locked until it rolls out.
 		waitingForMove = true;
-		canTouch = guide == null;
+		canTouch = BoardFree();
 		if (benchmark) return;
 		Builder.TimeTips(true);
 		if (bot) Builder.StartCoroutine(BotMove());
+	}
+
+	/// <summary>
+	/// The board takes taps only while it waits for the next move and no guide, achievement list
+	/// or surrender pop-up is over it; a surrender pop-up that rolls out is closed.
+	/// </summary>
+	public bool BoardFree() {
+		return waitingForMove && guide == null && AchievementProgress == null && (SurrenderPop == null || SurrenderPop.rollout);
 	}
 
 	IEnumerator BotMove() {

@@ -22,7 +22,7 @@ public class InstructionManager : MonoBehaviour {
 	private void Awake(){
 		Pages = new List<GameObject>();
 		// Touch stays blocked while the guide is up; Die re-enables it once the guide has rolled
-		// out, in a battle only when the board waits for the next move.
+		// out, in a battle only when the board waits for the next move and no pop-up is over it.
 		Game.Manager.canTouch = false;
 	}
 
@@ -148,7 +148,7 @@ public class InstructionManager : MonoBehaviour {
 		}
 
 		yield return new WaitForSeconds(0.5f);
-		Game.Manager.canTouch = Application.loadedLevelName != "Game" || Game.Manager.waitingForMove;
+		Game.Manager.canTouch = Application.loadedLevelName != "Game" || Game.Manager.BoardFree();
 		
 		Destroy(gameObject);
 	}

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class SurrenderManager : MonoBehaviour {
 
-	private bool rollout;
+	public bool rollout;
 	private bool rollin;
 	private Vector3 gotoCords;
 	private Vector3 initCords;
@@ -34,15 +34,15 @@ public class SurrenderManager : MonoBehaviour {
 	}
 	
 	public void Exit(){
-		// Runs once. Touch and dimming are restored at once, while the dialog still rolls out for
-		// 0.5 s before it is destroyed.
+		// Runs once. Touch (if the board waits for the next move) and dimming are restored at once,
+		// while the dialog still rolls out for 0.5 s before it is destroyed.
 		if(!rollout){
 			Game.Manager.retry = false;
-			Game.Manager.canTouch = true;
 			Game.Manager.dimm.Stop();
 			StartCoroutine(Die());
 			rollin = false;
 			rollout = true;
+			Game.Manager.canTouch = Game.Manager.BoardFree();
 		}
 	}
 	

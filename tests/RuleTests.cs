@@ -383,7 +383,7 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void AGuideClosedDuringAMoveOrAfterTheLevelEndLeavesTheBoardLocked()
+    public void AGuideOrPopUpClosedDuringAMoveOrAfterTheLevelEndLeavesTheBoardLocked()
     {
         ToBattle(1);
         PlayerPrefs.DeleteKey("firstAchievement");
@@ -404,6 +404,28 @@ public class RuleTests : Play
         Assert.Equal(2, M.turn);
         Assert.Equal("Attack", M.UI.enemyTab.GetComponent<Animator>().Last);
         Assert.Equal(M.enemyWaitTurns, M.AI.waitTurns);
+        // A move that ends under the achievement list or the surrender pop-up: a swap is taken only
+        // once the pop-up is closed, not when a guide over it closes. A surrender cancelled during a
+        // move leaves the board locked.
+        Action swap = () => { Unit s = M.CapableForCombo[0]; Player.Tap(s.gameObject); Player.Tap(s.swapPotention.gameObject); };
+        foreach (string[] popUp in new[] { new[] { "ShowAchievements", "AchievementList" }, new[] { "MenuFromBattle", "CancelSurrender" } })
+        {
+            Move();
+            swap();
+            Do("tap " + popUp[0]);
+            for (int i = 0; i < 1500 && !M.waitingForMove; i++) Player.Step();
+            Assert.False(M.canTouch);
+            M.Guide(first.Wounded);
+            Do("tap Guide", "tap Guide", "wait 0.8");
+            swap();
+            Assert.True(M.waitingForMove);
+            Do("tap " + popUp[1]);
+            Assert.True(M.canTouch);
+            swap();
+            Do("tap MenuFromBattle", "tap CancelSurrender");
+            Assert.False(M.canTouch);
+            WaitForTouch();
+        }
         WinWithAMove();
         Do("wait 3", "tap Guide", "tap Guide", "wait 1");
         Assert.True(M.PopUp.visible);
