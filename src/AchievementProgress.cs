@@ -23,7 +23,7 @@ public class AchievementProgress : MonoBehaviour {
 
 	public void Clicked () {
 		Game.Manager.AchievementProgress = null;
-		// In a battle the board opens only if it waits for the next move.
+		// In a battle the board opens only if it is free.
 		Game.Manager.canTouch = Application.loadedLevelName != "Game" ? couldTouch : Game.Manager.BoardFree();
 		Destroy(gameObject);
 	}

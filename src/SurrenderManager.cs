@@ -34,8 +34,8 @@ public class SurrenderManager : MonoBehaviour {
 	}
 	
 	public void Exit(){
-		// Runs once. Touch (if the board waits for the next move) and dimming are restored at once,
-		// while the dialog still rolls out for 0.5 s before it is destroyed.
+		// Runs once. Touch (if the board is free) and dimming are restored at once, while the
+		// dialog still rolls out for 0.5 s before it is destroyed.
 		if(!rollout){
 			Game.Manager.retry = false;
 			Game.Manager.dimm.Stop();

@@ -390,9 +390,8 @@ public class RuleTests : Play
         Move();
         Assert.Equal((M.enemyWaitTurns - 1).ToString(), M.UI.turns.text);
         // The next move ends with the enemy's turn: the guide closes while it still runs.
-        Unit u = M.CapableForCombo[0];
-        Player.Tap(u.gameObject);
-        Player.Tap(u.swapPotention.gameObject);
+        Action swap = () => { Unit s = M.CapableForCombo[0]; Player.Tap(s.gameObject); Player.Tap(s.swapPotention.gameObject); };
+        swap();
         Player.Step();
         M.Guide(first.Wounded);
         Do("tap Guide", "tap Guide", "wait 0.8");
@@ -407,7 +406,6 @@ public class RuleTests : Play
         // A move that ends under the achievement list or the surrender pop-up: a swap is taken only
         // once the pop-up is closed, not when a guide over it closes. A surrender cancelled during a
         // move leaves the board locked.
-        Action swap = () => { Unit s = M.CapableForCombo[0]; Player.Tap(s.gameObject); Player.Tap(s.swapPotention.gameObject); };
         foreach (string[] popUp in new[] { new[] { "ShowAchievements", "AchievementList" }, new[] { "MenuFromBattle", "CancelSurrender" } })
         {
             Move();
